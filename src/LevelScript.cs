@@ -6,7 +6,7 @@ public class LevelScript : MonoBehaviour
 {
 	public UIGrid levelGrid;
 	public GameObject[] levelButtonPrefabs;
-	public static int sectionID ;
+	public static int sectionID = 1;
 	public UITexture sectionBg;
 	public Texture[] bgList;
 
@@ -116,7 +116,7 @@ public class LevelScript : MonoBehaviour
 					PlayerPrefs.SetInt(Constant.BUY_SECTION_3,1);
 					PlayerPrefs.Save();
 				}
-				if(i>=28){
+				if(i>=29){
 					PlayerPrefs.SetInt(Constant.BUY_SECTION_4,1);
 					PlayerPrefs.Save();
 				}

@@ -59,7 +59,7 @@ public class MenuScript : MonoBehaviour {
 	void Update () {
 	}
 	public void restorePurchase(){
-		
+		IAPManager.Instance.RestorePurchases(onRestorePurchase);
 	}
 	
 	//OPEN ADS

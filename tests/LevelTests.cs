@@ -33,7 +33,7 @@ public class LevelTests : Game
 		Load("LevelScene");
 		Assert.Equal(1, PlayerPrefs.GetInt(Constant.BUY_SECTION_2, 0));
 		Assert.Equal(0, PlayerPrefs.GetInt(Constant.BUY_SECTION_3, 0));
-		PlayerPrefs.SetInt("level1_19", 1);
+		PlayerPrefs.SetInt("level1_28", 1);
 		Load("LevelScene");
 		Assert.Equal(1, PlayerPrefs.GetInt(Constant.BUY_SECTION_3, 0));
 		Assert.Equal(0, PlayerPrefs.GetInt(Constant.BUY_SECTION_4, 0));

@@ -69,6 +69,25 @@ public class MenuTests : Game
 	}
 
 	[Fact]
+	public void RestoreGivesBackOnlyWhatTheStoreHolds()
+	{
+		Load("MenuScene");
+		MenuScript menu = Find<MenuScript>();
+		Run("MenuScript restorePurchase");
+		Assert.False(menu.toast.activeSelf);
+		Assert.Equal(0, PlayerPrefs.GetInt("restore", 0));
+		Assert.True(menu.btRestore.activeSelf);
+
+		UnityPurchasing.owned.Add("remove_ads");
+		Run("MenuScript restorePurchase");
+		Assert.Equal(1, PlayerPrefs.GetInt("remove_ads", 0));
+		Assert.Equal(1, PlayerPrefs.GetInt("restore", 0));
+		Assert.Equal("Restore Successed!", menu.toast.GetComponent<UILabel>().text);
+		Assert.False(menu.btRestore.activeSelf);
+		Assert.False(menu.btRemoveAd.activeSelf);
+	}
+
+	[Fact]
 	public void AdComesAtRandomAndOpensItsStoreLink()
 	{
 		Serve("/services?method=getAds", "{\"image\":\"http://www.levels.example/ad.png\",\"link\":\"market://details?id=ad\"}");
@@ -92,6 +111,24 @@ public class MenuTests : Game
 		ServerComunication.onAdRecieved -= count;
 		Assert.Contains("getAds failed 404", printed);
 		Assert.Equal(0, raised);
+	}
+
+	[Fact]
+	public void DemoLoadsWorldOneFromAFreshStart()
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"))
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true
+		};
+		start.Environment["PERSISTENT_DATA_PATH"] = Application.persistentDataPath;
+		Process player = Process.Start(start);
+		player.StandardInput.WriteLine("MenuScript playDemo");
+		player.StandardInput.Close();
+		string printed = player.StandardOutput.ReadToEnd();
+		player.WaitForExit();
+		Assert.Contains("scene PlayScene", printed);
+		Assert.DoesNotContain("error", printed);
 	}
 
 	[Fact]
