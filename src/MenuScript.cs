@@ -3,7 +3,6 @@ using System;
 
 using SimpleJSON;
 using UnityEngine.Purchasing;
-using System.IO;
 
 public class MenuScript : MonoBehaviour {
 
@@ -22,8 +21,6 @@ public class MenuScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {				
 		checkSoundState ();
-		
-		bool levelDemoExisted= File.Exists(Application.persistentDataPath+"/lv1_1.txt");
 		
 		// "remove_ads" is 1 after the purchase and 0 by default; only 0 shows ads and keeps the
 		// buy button.
@@ -104,7 +101,7 @@ public class MenuScript : MonoBehaviour {
 	void newversion(){
 	}
 
-	void adRecieved(Texture2D text){
+	void adRecieved(Texture2D texture){
 		print("adRecieved");
 	}
 
