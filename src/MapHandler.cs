@@ -151,13 +151,11 @@ public class MapHandler : MonoBehaviour
 		// ReadLine drops line breaks, so lines are joined with no separator: "{"a":" and "1}"
 		// become "{"a":1}".
 		StreamReader inp_stm = new StreamReader(file_path);		
-		string readString = string.Empty;
 		string allString = string.Empty;
 		
 		while(!inp_stm.EndOfStream)
 		{
-			readString = inp_stm.ReadLine();			
-			allString += readString;			
+			allString += inp_stm.ReadLine();
 		}
 		
 		inp_stm.Close();
@@ -169,8 +167,7 @@ public class MapHandler : MonoBehaviour
 	
 	JSONNode ProcessInboundData (string data)
 	{	
-		JSONNode myNode = JSON.Parse (data);
-		return myNode;
+		return JSON.Parse (data);
 		
 	}
 
