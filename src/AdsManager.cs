@@ -11,7 +11,8 @@ public class AdsManager : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new AdsManager();
+                _instance = new GameObject("AdsManager").AddComponent<AdsManager>();
+                DontDestroyOnLoad(_instance.gameObject);
             }
             return _instance;
         }

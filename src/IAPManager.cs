@@ -11,7 +11,8 @@ public class IAPManager : MonoBehaviour, IStoreListener {
 		{
 			if (_instance == null)
 			{
-				_instance = new IAPManager();
+				_instance = new GameObject("IAPManager").AddComponent<IAPManager>();
+				DontDestroyOnLoad(_instance.gameObject);
 			}
 			return _instance;
 		}

@@ -75,6 +75,8 @@ public class LevelScript : MonoBehaviour
 	IEnumerator downloadLevel(ServerLevel item) {		
 		WWW www = new WWW(item.link);
 		while (!www.isDone) { progress = "downloaded " + (www.progress*100).ToString () + "%..."; yield return null; }
+		if(!string.IsNullOrEmpty(www.error))
+			yield break;
 		string fullPath = Application.persistentDataPath + "/"+item.fileName;
 		System.IO.File.WriteAllBytes (fullPath, www.bytes);
 		progress = "downloaded, unzipping...  "+Application.persistentDataPath+"/"+item.fileName;

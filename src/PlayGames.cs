@@ -14,7 +14,8 @@ public class PlayGames : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new PlayGames();
+                _instance = new GameObject("PlayGames").AddComponent<PlayGames>();
+                DontDestroyOnLoad(_instance.gameObject);
             }
             return _instance;
         }

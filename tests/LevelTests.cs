@@ -46,11 +46,15 @@ public class LevelTests : Game
 	public void ChangedLevelsAreDownloadedAtMostSixTimesARun()
 	{
 		LevelScript.setSectionID(1);
-		Serve("/services?method=getSaveFishMap&section=1", "{\"server_level\":[{\"level\":\"1\",\"version\":\"1\",\"link\":\"http:\\/\\/www.levels.example\\/lv1_1\"},{\"level\":\"2\",\"version\":\"2\",\"link\":\"http:\\/\\/www.levels.example\\/lv1_2\"}]}");
+		Serve("/services?method=getSaveFishMap&section=1", "{\"server_level\":[{\"level\":\"1\",\"version\":\"1\",\"link\":\"http:\\/\\/www.levels.example\\/lv1_1\"},{\"level\":\"2\",\"version\":\"2\",\"link\":\"http:\\/\\/www.levels.example\\/lv1_2\"},{\"level\":\"3\",\"version\":\"2\",\"link\":\"http:\\/\\/www.levels.example\\/lv1_3\"}]}");
 		Serve("/lv1_1", "{\"level\":1}");
 		Serve("/lv1_2", "{\"level\":2}");
 		string saved = Path.Combine(Application.persistentDataPath, "lv1_2.txt");
+		string unserved = Path.Combine(Application.persistentDataPath, "lv1_3.txt");
+		File.WriteAllText(unserved, "{\"level\":3}");
 		Load("LevelScene");
+		Assert.Equal("{\"level\":3}", File.ReadAllText(unserved));
+		Assert.Equal("1", PlayerPrefs.GetString(Constant.LEVEL_VERSION + "1_2", "1"));
 		Assert.Equal("{\"level\":2}", File.ReadAllText(saved));
 		Assert.Equal("2", PlayerPrefs.GetString(Constant.LEVEL_VERSION + "1_1", "1"));
 		Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "lv1_1.txt")));

@@ -37,6 +37,14 @@ namespace UnityEngine
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The object stays in each scene that the Player opens after this one.
+		/// </summary>
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject.keptObjects.Add((GameObject)target);
+		}
 	}
 
 	public class Component : Object
@@ -99,9 +107,10 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		/// <summary>
-		/// Every object of the open scene; the Player empties it when the scene is left.
+		/// Every object of the open scene; the Player keeps only keptObjects when the scene is left.
 		/// </summary>
 		public static readonly List<GameObject> sceneObjects = new List<GameObject>();
+		public static readonly List<GameObject> keptObjects = new List<GameObject>();
 		readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
 		public bool activeSelf { get; private set; } = true;

@@ -11,6 +11,7 @@ public static class Player
 {
 	const BindingFlags anyMethod = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 	public static string scene;
+	static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
 
 	public static void Main()
 	{
@@ -58,6 +59,7 @@ public static class Player
 		{
 			Console.WriteLine("error: " + e.GetBaseException().Message);
 		}
+		start();
 		Input.releasedButton = 0;
 		send("Update");
 		Input.releasedButton = -1;
@@ -77,7 +79,8 @@ public static class Player
 		build(name);
 		send("Awake");
 		send("OnEnable");
-		send("Start");
+		GameObject.sceneObjects.AddRange(GameObject.keptObjects);
+		start();
 	}
 
 	/// <summary>
@@ -97,9 +100,28 @@ public static class Player
 		return GameObject.sceneObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<MonoBehaviour>()).ToList();
 	}
 
+	/// <summary>
+	/// Start runs once for each script, before its first frame: for one added while the scene
+	/// runs as for those that the scene was built with.
+	/// </summary>
+	static void start()
+	{
+		List<MonoBehaviour> waiting = scripts().Where(s => s.enabled && started.Add(s)).ToList();
+		if (waiting.Count > 0)
+		{
+			send("Start", waiting);
+			start();
+		}
+	}
+
 	static void send(string message)
 	{
-		foreach (MonoBehaviour script in scripts().Where(s => s.enabled))
+		send(message, scripts().Where(s => s.enabled).ToList());
+	}
+
+	static void send(string message, List<MonoBehaviour> targets)
+	{
+		foreach (MonoBehaviour script in targets)
 		{
 			try
 			{
@@ -148,7 +170,6 @@ public static class Player
 				menu.btRemoveAd = label(null, "ButtonRemoveAds", "Remove Ads");
 				menu.toast = toast();
 				menu.btRestore = label(null, "ButtonRestore", "Restore");
-				new GameObject("AdsManager").AddComponent<AdsManager>();
 				new GameObject("PlayGames").AddComponent<PlayGames>();
 				break;
 			case "SectionScene":
